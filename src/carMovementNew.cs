@@ -88,8 +88,8 @@ public class carMovementNew : MonoBehaviour
 
     public AudioClip bg_sound_for_levels;
 
-    public static GameObject break_Left_Light;
-    public static GameObject break_Right_Light;
+    public GameObject break_Left_Light;
+    public GameObject break_Right_Light;
 
     public GameObject LeftSmoke;
     public GameObject RightSmoke;
@@ -284,9 +284,9 @@ public class carMovementNew : MonoBehaviour
     }
 
     /// <summary>
-    /// The brake lights are static fields and must be assigned before the first call. Moving
-    /// forward, braking zeroes speed and locks all four wheels. Nearly stopped or already
-    /// reversing, it releases the brakes and builds reverse torque instead.
+    /// Turns both brake lights on. Moving forward, braking zeroes speed and locks all four
+    /// wheels. Nearly stopped or already reversing, it releases the brakes and builds reverse
+    /// torque instead.
     /// </summary>
     public void brake()
     {
