@@ -52,6 +52,11 @@ public class PlayerPrefsManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("cameraNo", 3);
         }
+
+        if (!PlayerPrefs.HasKey("CarModelNo"))
+        {
+            PlayerPrefs.SetInt("CarModelNo", 1);
+        }
     }
 
 
