@@ -21,7 +21,7 @@ public class levelsSelectedScript : MonoBehaviour
     public Text roadName, DistanceTxt;
 
     public string[] road_name_arr, distance_arr;
-    GameObject getExtraCoinPanel;
+    public GameObject getExtraCoinPanel;
 
     // Use this for initialization
     void Start()
