@@ -73,12 +73,13 @@ public class RaceTests : GameTest
     [Fact]
     public void AcceleratingBuildsSpeedAndReleasingCoastsDown()
     {
-        var car = Race().car;
-        Hold(GameObject.Find("accelerateBtn").transform, 20);
+        var race = Race();
+        var car = race.car;
+        Hold(race.accelerateBtn, 20);
         Assert.Equal(8f, car.speed, 3);
         Assert.All(Motor(car), torque => Assert.Equal(340 * 8f, torque, 1));
 
-        Release(GameObject.Find("accelerateBtn").transform);
+        Release(race.accelerateBtn);
         Assert.Equal(6.4f, car.speed, 3);
         Assert.Equal(260 * 6.4f, car.wheelFL.motorTorque, 1);
         Engine.Frames(1);
