@@ -85,11 +85,11 @@ public static class Scenes
         return loading;
     }
 
-    internal static GameObject ImageObject(string name, Sprite sprite = null)
+    internal static GameObject ImageObject(string name)
     {
         var gameObject = Make(name);
         gameObject.AddComponent<RectTransform>();
-        gameObject.AddComponent<Image>().sprite = sprite;
+        gameObject.AddComponent<Image>();
         return gameObject;
     }
 }
