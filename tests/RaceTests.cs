@@ -312,6 +312,16 @@ public class RaceTests : GameTest
         Assert.Equal(1.6f, car.engineSound.pitch, 3);
     }
 
+    /// <summary>
+    /// A retry reloads the race's own scene on the next frame, which unloads the old objects.
+    /// </summary>
+    static void AssertSceneReloaded()
+    {
+        Engine.Frames(1);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        Assert.Null(GameObject.Find("car"));
+    }
+
     [Fact]
     public void PausePanelPausesResumesRestartsAndGoesHome()
     {
@@ -338,9 +348,7 @@ public class RaceTests : GameTest
         race.pause.restartBtn();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Constant.TimerValue);
-        Engine.Frames(1);
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Null(GameObject.Find("car"));
+        AssertSceneReloaded();
     }
 
     [Fact]
@@ -365,9 +373,7 @@ public class RaceTests : GameTest
         Assert.False(race.sounds.engin.isPlaying);
 
         panel.retryBtn();
-        Engine.Frames(1);
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Null(GameObject.Find("car"));
+        AssertSceneReloaded();
     }
 
     [Fact]
@@ -389,9 +395,7 @@ public class RaceTests : GameTest
         Assert.True(race.loading.gameObject.activeSelf);
 
         panel.retryBtn();
-        Engine.Frames(1);
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Null(GameObject.Find("car"));
+        AssertSceneReloaded();
     }
 
     [Fact]
