@@ -48,6 +48,12 @@ public class GetExtraCoinManager1 : MonoBehaviour
         Time.timeScale = 1f;
     }
 
+    void OnDestroy()
+    {
+        // The ad event is static and outlives the scene, so the handler is removed with this object.
+        AdManager.RewardedAdCompleted -= rewardHandler;
+    }
+
 
 
 }

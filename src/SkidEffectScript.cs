@@ -104,6 +104,8 @@ public class SkidEffectScript : MonoBehaviour
     {
         // WaitForSeconds uses scaled time, so marks stay on screen while the game is paused.
         yield return new WaitForSeconds(5f);
+        // The mesh made at runtime is not freed with its holder.
+        Destroy(d_skid.GetComponent<MeshFilter>().sharedMesh);
         Destroy(d_skid);
     }
 

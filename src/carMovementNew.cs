@@ -220,7 +220,7 @@ public class carMovementNew : MonoBehaviour
     /// <summary>
     /// Speed decays only while above 5. Once at or below 5 it is held, so the car keeps rolling
     /// with motor torque s_torque * speed. Torque drops 80 per call to a floor of 20: SpeedTorque
-    /// 340 gives 260, 180, 100, 20, then stays at 20.
+    /// 340 gives 260, 180, 100, 20, and 300 gives 220, 140, 60, 20, then stays at 20.
     /// </summary>
     public void acclerationReleased()
     {
@@ -243,7 +243,7 @@ public class carMovementNew : MonoBehaviour
 
                 if (s_torque > 0)
                 {
-                    if (s_torque > 20)
+                    if (s_torque > 100)
                     {
                         s_torque = s_torque - 80f;
                     }
@@ -469,14 +469,15 @@ public class carMovementNew : MonoBehaviour
     }
 
     /// <summary>
-    /// All four meshes spin by the front-left rpm / 180 * smoothDeltaTime degrees per step.
+    /// All four meshes spin by the front-left rpm * 6 * smoothDeltaTime degrees per step (rpm
+    /// turns a minute are rpm * 6 degrees a second).
     /// </summary>
     private void WheelRotaion()
     {
-        trans_WheelFL.Rotate(wheelFL.rpm / 180 * Time.smoothDeltaTime, 0, 0);
-        trans_WheelFR.Rotate(wheelFL.rpm / 180 * Time.smoothDeltaTime, 0, 0);
-        trans_WheelRL.Rotate(wheelFL.rpm / 180 * Time.smoothDeltaTime, 0, 0);
-        trans_WheelRR.Rotate(wheelFL.rpm / 180 * Time.smoothDeltaTime, 0, 0);
+        trans_WheelFL.Rotate(wheelFL.rpm * 6 * Time.smoothDeltaTime, 0, 0);
+        trans_WheelFR.Rotate(wheelFL.rpm * 6 * Time.smoothDeltaTime, 0, 0);
+        trans_WheelRL.Rotate(wheelFL.rpm * 6 * Time.smoothDeltaTime, 0, 0);
+        trans_WheelRR.Rotate(wheelFL.rpm * 6 * Time.smoothDeltaTime, 0, 0);
     }
 
     //Drifting

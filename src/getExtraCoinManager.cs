@@ -51,4 +51,10 @@ public class GetExtraCoinManager : MonoBehaviour
         canvas2.SetActive(false);
         Time.timeScale = 1;
     }
+
+    void OnDestroy()
+    {
+        // The ad event is static and outlives the scene, so the handler is removed with this object.
+        AdManager.RewardedAdCompleted -= rewardHandler;
+    }
 }

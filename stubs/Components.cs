@@ -68,6 +68,7 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
+        public Mesh sharedMesh => mesh;
     }
 
     public class MeshRenderer : Component

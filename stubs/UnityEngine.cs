@@ -11,29 +11,41 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661 // Equals stays by reference, so collections are unchanged.
     public class Object
     {
         public string name;
+        internal bool destroyed;
 
         /// <summary>
-        /// Removes a GameObject from the scene at once: Find no longer sees it and it gets no more
-        /// messages.
+        /// Destroys an object at once. A GameObject leaves the scene: Find no longer sees it and its
+        /// behaviours get OnDestroy and then no more messages.
         /// </summary>
         public static void Destroy(Object obj)
         {
+            obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
-                gameObject.destroyed = true;
                 GameObject.all.Remove(gameObject);
+                foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
+                    Engine.Send(behaviour, "OnDestroy");
             }
         }
+
+        /// <summary>
+        /// As in the engine, a destroyed object compares equal to null.
+        /// </summary>
+        public static bool operator ==(Object a, Object b) =>
+            a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
     }
+#pragma warning restore CS0660, CS0661
 
     public class GameObject : Object
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
-        internal bool destroyed;
         bool active = true;
         public string tag = "Untagged";
         public Transform transform { get; private set; }

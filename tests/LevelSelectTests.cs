@@ -170,6 +170,11 @@ public class LevelSelectTests : GameTest
         Assert.False(panel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(10000f, PlayerPrefs.GetFloat("TotalScore"));
+
+        // A watched ad in the scene loaded again pays only its own manager.
+        menu = Menu();
+        menu.extraCoins.watchBtn();
+        Assert.Equal(15000f, PlayerPrefs.GetFloat("TotalScore"));
     }
 
     [Fact]

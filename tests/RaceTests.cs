@@ -87,6 +87,13 @@ public class RaceTests : GameTest
         Engine.Frames(5);
         Assert.Equal(4.8f, car.speed, 3);
         Assert.All(Motor(car), torque => Assert.Equal(20 * 4.8f, torque, 1));
+
+        // Torque that is not 20 plus a multiple of 80 still stops at 20.
+        car.SpeedTorque = 300;
+        Hold(race.accelerateBtn, 1);
+        Release(race.accelerateBtn);
+        Engine.Frames(5);
+        Assert.All(Motor(car), torque => Assert.Equal(20 * car.speed, torque, 1));
     }
 
     [Fact]
@@ -210,7 +217,7 @@ public class RaceTests : GameTest
         car.wheelRL.groundHit.sidewaysSlip = -0.8f;
         Engine.Frames(10);
         Assert.Equal("+90", race.skid.floatingDriftTxt.text);
-        Assert.NotNull(GameObject.Find("Marks"));
+        var mesh = GameObject.Find("Marks").GetComponent<MeshFilter>().mesh;
         Assert.True(race.sounds.skid.isPlaying);
         Assert.True(car.LeftSmoke.GetComponent<ParticleEmitter>().emit);
 
@@ -225,6 +232,7 @@ public class RaceTests : GameTest
         Assert.NotNull(GameObject.Find("Marks"));
         Engine.Frames(10);
         Assert.Null(GameObject.Find("Marks"));
+        Assert.True(mesh == null);
     }
 
     [Fact]
