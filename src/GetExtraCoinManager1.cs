@@ -32,11 +32,11 @@ public class GetExtraCoinManager1 : MonoBehaviour
     private void rewardHandler(RewardedAdNetwork arg1, AdLocation arg2)
     {
         // Missing key reads as 0, so a first reward stores 5000.
-        float myNum = PlayerPrefs.GetFloat("TotalScore");
-        myNum = myNum + 5000;
-        PlayerPrefs.SetFloat("TotalScore", myNum);
+        float total_coin = PlayerPrefs.GetFloat("TotalScore");
+        total_coin = total_coin + 5000;
+        PlayerPrefs.SetFloat("TotalScore", total_coin);
 
-        totalScoreTxt.text = myNum.ToString();
+        totalScoreTxt.text = total_coin.ToString();
         getextraCoinPanel.SetActive(false);
         // Unpauses the game, which the pop-up is expected to have paused.
         Time.timeScale = 1f;
