@@ -36,7 +36,7 @@ public class GetExtraCoinManager : MonoBehaviour
      /// </summary>
      void rewardHandler(RewardedAdNetwork arg1, AdLocation arg2)
     {
-        float total_coin = (PlayerPrefs.GetFloat("TotalScore"));
+        float total_coin = PlayerPrefs.GetFloat("TotalScore");
         total_coin = total_coin + 5000;
         PlayerPrefs.SetFloat("TotalScore", total_coin);
         totalScoreTxt.text = total_coin.ToString();

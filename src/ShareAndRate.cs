@@ -27,8 +27,7 @@ public class ShareAndRate : MonoBehaviour
     public void rateClicked()
     {
         btn_clicked.Play();
-        string packagename = Application.identifier;
-        Application.OpenURL("https://play.google.com/store/apps/details?id=" + packagename);
+        Application.OpenURL("https://play.google.com/store/apps/details?id=" + Application.identifier);
     }
     public void OnAndroidTextSharingClick()
     {
@@ -73,8 +72,7 @@ public class ShareAndRate : MonoBehaviour
         }
         catch (System.Exception)
         {
-            string message2 = "https://www.facebook.com/sharer/sharer.php?u=" + message;
-            Application.OpenURL(message2);
+            Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + message);
         }
 
     }

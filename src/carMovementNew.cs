@@ -627,7 +627,7 @@ public class carMovementNew : MonoBehaviour
         Time.timeScale = 0;
 
 
-        float total_coin = (PlayerPrefs.GetFloat("TotalScore"));
+        float total_coin = PlayerPrefs.GetFloat("TotalScore");
         total_coin = total_coin + totalScore;
         // Coins are the running float "TotalScore", so a negative race score lowers the saved
         // total.
